@@ -356,7 +356,7 @@ public class GamePlay : MonoBehaviour {
 			progressBar.fillAmount = 1;
             progressBar.color = Color.green;
             isPlaying = true;
-            Vehicles[curLevel - 1].GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
+            Vehicles[vehicleIndex].GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
             instructionPanels[2].SetActive(true);
             return;
 
@@ -1058,7 +1058,7 @@ public class GamePlay : MonoBehaviour {
 
         if (levelUp)
         {
-            Vehicles[curLevel - 1].GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
+            Vehicles[vehicleIndex].GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
         }
 
         if (LiftTrolly.grillReady)
