@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ArrowScript : MonoBehaviour {
+
+    public static int count;
+    public static bool changed;
+}

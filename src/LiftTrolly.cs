@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LiftTrolly : MonoBehaviour {
+
+    public static bool wheat_sell;
+    public static bool grillReady;
+}

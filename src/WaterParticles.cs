@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WaterParticles : MonoBehaviour {
+
+    public static bool isOnLand;
+}
