@@ -1,5 +1,5 @@
-// The gameplay scene, built in code as the level's scene holds it: one GameObject with GamePlay and
-// every public field of GamePlay set, and the Pillow and allAds objects that GamePlay looks up.
+// The gameplay scene, built in code as the level's scene holds it: one GameObject with GamePlay, the
+// objects that GamePlay's public fields hold, and the Pillow and allAds objects that GamePlay looks up.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
