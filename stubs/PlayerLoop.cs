@@ -20,8 +20,7 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             scaledTime += Time.deltaTime;
-            var behaviours = objects.Where(o => o.activeInHierarchy)
-                .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            var behaviours = ActiveComponents().OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (started.Add(behaviour))
@@ -44,6 +43,12 @@ namespace UnityEngine
             objects.Clear();
             started.Clear();
             waiting.Clear();
+        }
+
+        // The components of the scene's active objects.
+        internal static IEnumerable<Component> ActiveComponents()
+        {
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components);
         }
 
         // Runs a coroutine to its next yield and has it wait for the seconds it yields.

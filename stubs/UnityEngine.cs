@@ -12,8 +12,7 @@ namespace UnityEngine
         // A component of an active object of the loaded scene, or null.
         public static Object FindObjectOfType(Type type)
         {
-            return PlayerLoop.objects.Where(o => o.activeInHierarchy)
-                .SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
+            return PlayerLoop.ActiveComponents().FirstOrDefault(type.IsInstanceOfType);
         }
     }
 
