@@ -119,7 +119,7 @@ public class GamePlay : MonoBehaviour {
 		sillo2.SetActive (false);
         waterColliders.SetActive(false);
 
-        PlayerPrefs.SetInt("Score", 1500);
+        PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 1500));
         Score = PlayerPrefs.GetInt("Score");
 
         pillow = FindObjectOfType(typeof(Pillow)) as Pillow;
@@ -900,7 +900,7 @@ public class GamePlay : MonoBehaviour {
             isPlaying = false;
             mission = 0;
 
-            directions[2].SetActive(true);
+            directions[2].SetActive(false);
 
             directions[8].SetActive(true);
             waterParticles.SetActive(true);
@@ -1006,8 +1006,11 @@ public class GamePlay : MonoBehaviour {
 
             parkings[4].SetActive(true);
 
-            Vehicles[3].transform.position = vehiclePosition.position;
-            Vehicles[3].transform.rotation = vehiclePosition.rotation;
+            Vehicles[6].transform.position = shoppingPosition.position;
+            Vehicles[6].transform.rotation = shoppingPosition.rotation;
+
+            Vehicles[5].transform.position = harvestorPosition.position;
+            Vehicles[5].transform.rotation = harvestorPosition.rotation;
         }
 
 

@@ -97,7 +97,17 @@ namespace UnityEngine
         }
     }
 
-    public struct Vector3 { }
+    public struct Vector3
+    {
+        public float x, y, z;
+
+        public Vector3(float x, float y, float z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+    }
 
     public struct Quaternion { }
 
@@ -149,9 +159,9 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 
-        public static int GetInt(string key)
+        public static int GetInt(string key, int defaultValue = 0)
         {
-            return ints.TryGetValue(key, out int value) ? value : 0;
+            return ints.TryGetValue(key, out int value) ? value : defaultValue;
         }
 
         public static void SetInt(string key, int value)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,7 @@ public class GamePlayTests
     static Host Play(int level, bool boostPurchased = false)
     {
         PlayerPrefs.SetInt("Levels", level);
+        PlayerPrefs.SetInt("Score", 1500);
         GamePlay.mission = 0;
         GamePlay.damage = GamePlay.levelUp = GamePlay.LevelCompleteTrig = GamePlay.LevelFailedTrig = false;
         collision.aho = LiftTrolly.grillReady = LiftTrolly.wheat_sell = false;
@@ -51,6 +53,22 @@ public class GamePlayTests
         Assert.True(game.parkings[0].activeSelf && game.parkings[1].activeSelf);
         Assert.True(game.Market.activeSelf);
         Assert.True(game.instructionPanels[7].activeSelf);
+    }
+
+    [Fact]
+    public void ChapterThreeLevelsShowOnlyTheirDirectionAndPlaceTheirOwnVehicles()
+    {
+        Host host = Play(18);
+        host.Do("run 0.05");
+        Assert.Equal(new[] { 8 }, Enumerable.Range(0, 9).Where(i => host.gamePlay.directions[i].activeSelf));
+        host = Play(21);
+        GamePlay game = host.gamePlay;
+        game.shoppingPosition.position = new Vector3(1, 0, 0);
+        game.harvestorPosition.position = new Vector3(2, 0, 0);
+        host.Do("set GamePlay.LevelFailedTrig true");
+        host.Do("run 0.05");
+        Assert.Equal(game.shoppingPosition.position, game.Vehicles[6].transform.position);
+        Assert.Equal(game.harvestorPosition.position, game.Vehicles[5].transform.position);
     }
 
     [Fact]
@@ -190,12 +208,14 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void RestartAsksForTheFailAdAndLoadsTheSceneAnew()
+    public void RestartAsksForTheFailAdAndLoadsTheSceneAnewWithTheSavedScore()
     {
         Host host = Play(1);
         GamePlay old = host.gamePlay;
+        host.Do("set collision.aho true");
         host.Do("run 0.1");
         Assert.True(host.Do("click Restart"));
+        Assert.Equal("1501", host.gamePlay.score.text);
         Assert.Equal(new[] { "loading", "fail" }, old.allAdsObj.asked);
         Assert.NotSame(old, host.gamePlay);
         Assert.Equal(new[] { "loading" }, host.gamePlay.allAdsObj.asked);
