@@ -39,7 +39,7 @@ public class GamePlay : MonoBehaviour {
     private int min;
     private float sec;
     public Text remTime;
-    private int temp;
+    private int wholeSeconds;
     public Text levelFailedScore;
     public Text levelUpScore;
     public GameObject pausePanel;
@@ -260,10 +260,10 @@ public class GamePlay : MonoBehaviour {
     void Update () {
 		curLevel = PlayerPrefs.GetInt ("Levels");
         PlayerPrefs.SetInt("Score", Score);
-        string temp = PlayerPrefs.GetInt("Score").ToString();
+        string savedScore = PlayerPrefs.GetInt("Score").ToString();
         score.text = PlayerPrefs.GetInt("Score").ToString();
-        levelFailedScore.text = temp;
-        levelUpScore.text = temp;
+        levelFailedScore.text = savedScore;
+        levelUpScore.text = savedScore;
 
 
 
@@ -1015,9 +1015,9 @@ public class GamePlay : MonoBehaviour {
 
 
         sec += Time.deltaTime;
-        this.temp = Mathf.FloorToInt(sec);
+        wholeSeconds = Mathf.FloorToInt(sec);
 
-        if (this.temp == 59)
+        if (wholeSeconds == 59)
         {
             sec = 0;
 
